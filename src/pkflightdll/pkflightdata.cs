@@ -1,0 +1,15 @@
+using UnityEngine;
+
+namespace pkflightdll{
+    /// <summary>
+    /// A plain data container; no field is set here, so every one starts null.
+    /// </summary>
+    public class pkflightdata { 
+        public stats statistics;
+        public characterInfo character;
+        public level[] levels;
+        public deviceInfo currentDevice;
+        public settings gameSettings;
+        public quest[,] quests;
+    }
+}
