@@ -2,7 +2,8 @@ using UnityEngine;
 
 namespace pkflightdll{
     /// <summary>
-    /// A plain data container; no field is set here, so every one starts null.
+    /// A plain data container; no field is set here. The structs start at their defaults and only
+    /// the arrays start null.
     /// </summary>
     public class pkflightdata { 
         public stats statistics;
