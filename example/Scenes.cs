@@ -171,6 +171,7 @@ public static class Scenes
         Obj("Directional Light", null, typeof(Light));
         Obj("flipRecorder", null, typeof(flipRecorder));
         for (int i = 0; i < startPoints; i++) StartPoint(mod, i);
+        Platform("ground", -100, 200, -20);
 
         levelManager level = Obj("levelManager", null).AddComponent<levelManager>();
         level.tryCount = 3;

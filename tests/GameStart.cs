@@ -59,5 +59,5 @@ public static class GameStart
     public static int Pref(string key) { return PlayerPrefs.GetInt(key, -1); }
 
     /// <summary>A player who has done the tutorial and seen both banners.</summary>
-    public const string Returning = "isTutorial2=1\nfirstTimeInGame=1\nmoreGameBannerShowed=1\nflipRangeOfferShowed=1\n";
+    public const string Returning = "isTutorial2=1\nfirstTimeInGame=1\nisQualityLow=1\nmoreGameBannerShowed=1\nflipRangeOfferShowed=1\n";
 }
