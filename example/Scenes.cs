@@ -221,7 +221,7 @@ public static class Scenes
 
     static buttonpro TouchButton(string name, Action<bool> target)
     {
-        GameObject g = Button(name, Find("touchScreen").transform);
+        GameObject g = Button(name, null);
         g.SetActive(false);
         buttonpro button = g.AddComponent<buttonpro>();
         button.targetImages = new[] { new targetGraphicsStruct { targetGraphic = g.transform.GetChild(0).GetComponent<Image>(), pressColor = new Color(0.6f, 0.6f, 0.6f, 1) } };
