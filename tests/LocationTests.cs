@@ -266,9 +266,11 @@ public class LocationTests
         Assert.InRange(Data.character.expPoints, 100, 199);
         Assert.Equal((1, 1), (Pref("quests00"), Pref("quests02")));
         Assert.Equal(-1, Pref("quests01"));
-        Run("wait 2");
+        for (int i = 0; i < 60 && level.starQuest[0].transform.localScale.x <= 1; i++) Run("wait 0.1");
         Assert.True(level.starQuest[0].transform.localScale.x > 1);
-        Run("wait 4");
+        Assert.Equal(("Level 2", false), (level.textLevel.text, level.starQuest[1].transform.localScale.x > 1));
+        Assert.True(Find("levelPanel") != null);
+        Run("wait 6");
         Assert.True(Find("sucPanel") != null && Find("levelPanel") == null);
         Assert.Equal("Best Score: " + level.score, level.bestScoreSuc.text);
     }

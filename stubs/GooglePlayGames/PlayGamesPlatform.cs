@@ -13,11 +13,9 @@ namespace GooglePlayGames
         static PlayGamesPlatform instance;
         readonly LocalUser user = new LocalUser();
         /// <summary>The player's best score on each leaderboard.</summary>
-        public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+        readonly Dictionary<string, long> scores = new Dictionary<string, long>();
         /// <summary>Each achievement's progress, in percent.</summary>
-        public readonly Dictionary<string, double> progress = new Dictionary<string, double>();
-
-        public static PlayGamesPlatform Instance { get { return instance; } }
+        readonly Dictionary<string, double> progress = new Dictionary<string, double>();
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) { instance = new PlayGamesPlatform(); }
 

@@ -215,7 +215,7 @@ namespace UnityEngine
         public static Object Load(string path) { return Engine.LoadResource(path); }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, F = 102 }
+    public enum KeyCode { None = 0, F = 102 }
 
     public static class Input
     {

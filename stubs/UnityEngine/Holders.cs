@@ -16,8 +16,8 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Behaviour { }
 
-    public enum LightShadows { None = 0, Hard = 1, Soft = 2 }
-    public enum LightRenderMode { Auto = 0, ForcePixel = 1, ForceVertex = 2 }
+    public enum LightShadows { None = 0, Soft = 2 }
+    public enum LightRenderMode { Auto = 0, ForceVertex = 2 }
 
     public class Light : Behaviour
     {

@@ -18,10 +18,10 @@ namespace UnityEngine
         public void AddTorque(Vector3 torque, ForceMode mode) { angularVelocity = angularVelocity + torque / mass; }
     }
 
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider : Collider
@@ -59,7 +59,7 @@ namespace UnityEngine
 
     public struct ContactPoint
     {
-        public Collider thisCollider, otherCollider;
+        public Collider thisCollider;
     }
 
     public class Collision
@@ -113,7 +113,7 @@ namespace UnityEngine
                 {
                     if (otherBody == body || !ownBounds.Intersects(other.bounds)) continue;
                     touching.Add((own, other));
-                    var collision = new Collision { collider = other, contacts = new[] { new ContactPoint { thisCollider = own, otherCollider = other } } };
+                    var collision = new Collision { collider = other, contacts = new[] { new ContactPoint { thisCollider = own } } };
                     messages.Add((body, contacts.Contains((own, other)) ? "OnCollisionStay" : "OnCollisionEnter", collision));
                 }
             }

@@ -33,7 +33,6 @@ namespace UnityEngine
             if (value != null) value.children.Add(this);
         }
 
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
 
         public Vector3 position
