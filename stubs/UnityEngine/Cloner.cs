@@ -45,7 +45,7 @@ namespace UnityEngine
             for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     // The project's scripts keep what the inspector holds (public or marked fields);
                     // their private fields start from their initializers.
                     if (!Engine_(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
