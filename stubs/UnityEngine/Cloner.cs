@@ -38,7 +38,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static bool Engine_(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
+        static bool IsEngineType(Type t) { return t.Namespace != null && t.Namespace.StartsWith("UnityEngine"); }
 
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
@@ -48,7 +48,7 @@ namespace UnityEngine
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
                     // The project's scripts keep what the inspector holds (public or marked fields);
                     // their private fields start from their initializers.
-                    if (!Engine_(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (!IsEngineType(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
@@ -62,7 +62,7 @@ namespace UnityEngine
                 if (a.Rank == 1) for (int i = 0; i < a.Length; i++) copy.SetValue(Remap(a.GetValue(i), map), i);
                 return copy;
             }
-            if (value != null && value.GetType().IsValueType && !value.GetType().IsPrimitive && !value.GetType().IsEnum && !Engine_(value.GetType()))
+            if (value != null && value.GetType().IsValueType && !value.GetType().IsPrimitive && !value.GetType().IsEnum && !IsEngineType(value.GetType()))
             {
                 object boxed = value;
                 foreach (FieldInfo f in value.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

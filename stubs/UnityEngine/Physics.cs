@@ -101,17 +101,16 @@ namespace UnityEngine
             }
             foreach (var (b, p, r) in poses) { b.transform.position = p; b.transform.rotation = r; }
 
-            List<(Collider, Rigidbody)> colliders = Engine.sceneObjects.Where(g => g.activeInHierarchy)
-                .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).Select(c => (c, BodyOf(c))).ToList();
+            List<(Collider, Rigidbody, Bounds)> colliders = Engine.sceneObjects.Where(g => g.activeInHierarchy)
+                .SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled).Select(c => (c, BodyOf(c), c.bounds)).ToList();
             var touching = new HashSet<(Collider, Collider)>();
             var messages = new List<(Rigidbody, string, Collision)>();
-            foreach (var (own, body) in colliders)
+            foreach (var (own, body, ownBounds) in colliders)
             {
                 if (body == null || body.isKinematic || !bodies.Contains(body)) continue;
-                Bounds ownBounds = own.bounds;
-                foreach (var (other, otherBody) in colliders)
+                foreach (var (other, otherBody, otherBounds) in colliders)
                 {
-                    if (otherBody == body || !ownBounds.Intersects(other.bounds)) continue;
+                    if (otherBody == body || !ownBounds.Intersects(otherBounds)) continue;
                     touching.Add((own, other));
                     var collision = new Collision { collider = other, contacts = new[] { new ContactPoint { thisCollider = own } } };
                     messages.Add((body, contacts.Contains((own, other)) ? "OnCollisionStay" : "OnCollisionEnter", collision));
