@@ -23,22 +23,32 @@ public static class Player
         return Changes();
     }
 
-    /// <summary>Runs one command (call, down, up, key, wait) and returns what changed on screen.</summary>
+    /// <summary>Runs one command (call, down, up, key, wait) and returns what changed on screen, after
+    /// the exception it threw, if any, on one line.</summary>
     public static string Run(string line)
     {
         string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string note = "";
-        switch (words.Length == 0 ? "" : words[0])
+        try
         {
-            case "call": note = Call(words[1], words.Length > 2 ? words[2] : null); break;
-            case "down": if (!Engine.PointerDown(words[1])) note = "(the touch reaches nothing: " + words[1] + ")\n"; break;
-            case "up": if (!Engine.PointerUp(words[1])) note = "(the touch reaches nothing: " + words[1] + ")\n"; break;
-            case "key": Engine.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Engine.Step(frame); break;
-            case "wait":
-                for (float t = float.Parse(words[1], CultureInfo.InvariantCulture); t > frame / 2; t -= frame) Engine.Step(frame);
-                break;
-            case "": break;
-            default: note = "commands: call Type.method [argument], down NAME, up NAME, key NAME, wait SECONDS, quit\n"; break;
+            switch (words.Length == 0 ? "" : words[0])
+            {
+                case "call": note = Call(words[1], words.Length > 2 ? words[2] : null); break;
+                case "down": if (!Engine.PointerDown(words[1])) note = "(the touch reaches nothing: " + words[1] + ")\n"; break;
+                case "up": if (!Engine.PointerUp(words[1])) note = "(the touch reaches nothing: " + words[1] + ")\n"; break;
+                case "key": Engine.ReleaseKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Engine.Step(frame); break;
+                case "wait":
+                    for (float t = float.Parse(words[1], CultureInfo.InvariantCulture); t > frame / 2; t -= frame) Engine.Step(frame);
+                    break;
+                case "": break;
+                default: note = "commands: call Type.method [argument], down NAME, up NAME, key NAME, wait SECONDS, quit\n"; break;
+            }
+        }
+        catch (Exception e)
+        {
+            // As the engine does when a script throws: the exception is logged and the game goes on.
+            Exception cause = e is TargetInvocationException && e.InnerException != null ? e.InnerException : e;
+            note = "(" + cause.GetType().FullName + ": " + cause.Message + ")\n";
         }
         return note + Changes();
     }
