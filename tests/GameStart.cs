@@ -60,4 +60,20 @@ public static class GameStart
 
     /// <summary>A player who has done the tutorial and seen both banners.</summary>
     public const string Returning = "isTutorial2=1\nfirstTimeInGame=1\nisQualityLow=1\nmoreGameBannerShowed=1\nflipRangeOfferShowed=1\n";
+
+    /// <summary>A new process with these PlayerPrefs, then that menu button pressed to enter location 0.</summary>
+    public static levelManager Enter(string prefs = Returning, string button = "goRateMode")
+    {
+        Fresh(prefs);
+        Run("call menuManager." + button, "wait 0.2");
+        return Get<levelManager>();
+    }
+
+    /// <summary>A jump with one flip that lands, from each of the example's start points.</summary>
+    public static readonly string[][] landing =
+    {
+        new[] { "down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.5", "up firstFlipMainBut", "wait 4" },
+        new[] { "down jumpMainBut", "wait 0.8", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.3", "up firstFlipMainBut", "wait 4" },
+        new[] { "down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.8", "up firstFlipMainBut", "wait 4" },
+    };
 }

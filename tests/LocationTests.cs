@@ -6,28 +6,14 @@ using static GameStart;
 
 public class LocationTests
 {
-    /// <summary>A jump with one flip that lands, from each of the example's start points.</summary>
-    static readonly string[][] landing =
-    {
-        new[] { "down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.5", "up firstFlipMainBut", "wait 4" },
-        new[] { "down jumpMainBut", "wait 0.8", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.3", "up firstFlipMainBut", "wait 4" },
-        new[] { "down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.8", "up firstFlipMainBut", "wait 4" },
-    };
     static readonly string[] noFlip = { "down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 5" };
-
-    static levelManager Enter(string prefs = "", string mode = "goRateMode")
-    {
-        Fresh(Returning + prefs);
-        Run("call menuManager." + mode, "wait 0.2");
-        return Get<levelManager>();
-    }
 
     static int StartPoint() { return Mathf.FloorToInt(levelManager.currentHeroClass.startPositionHero.x / 30); }
 
     [Fact]
     public void TrickButtonsCycleThroughUnlockedTricksSkippingTheOtherOne()
     {
-        Enter("unlockTrick2=1\nunlockTrick4=1\n");
+        Enter(Returning + "unlockTrick2=1\nunlockTrick4=1\n");
         string Two() { Run("call levelManager.setTwoTrick"); return levelManager.currentHeroClass.twoTrick; }
         string First() { Run("call levelManager.setFirstTrick"); return levelManager.currentHeroClass.firstTrick; }
         Assert.Equal(new[] { "open", "twist", "none" }, new[] { Two(), Two(), Two() });
@@ -65,7 +51,7 @@ public class LocationTests
     [Fact]
     public void FreeModeMovesBetweenStartPointsWrapping()
     {
-        Enter("", "goFreeMode");
+        Enter(Returning, "goFreeMode");
         Assert.True(Find("nextBut") != null && Find("backBut") != null);
         Run("call levelManager.continuePos false", "wait 0.1");
         Assert.Equal(2, StartPoint());
@@ -77,7 +63,7 @@ public class LocationTests
     [Fact]
     public void AJumpFromTheLedgeLaunchesWithTheSavedPower()
     {
-        Enter("powerJump=3\n");
+        Enter(Returning + "powerJump=3\n");
         Run("down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.12");
         Rigidbody body = levelManager.currentHeroClass.rigidbodyTaz;
         Assert.False(body.isKinematic);
@@ -125,7 +111,7 @@ public class LocationTests
     [Fact]
     public void ATrickPressedBeforeLaunchStartsOnceAirborneAtTheSavedSpeed()
     {
-        Enter("speedRotate=3\n");
+        Enter(Returning + "speedRotate=3\n");
         gameManager hero = levelManager.currentHeroClass;
         Run("down jumpMainBut", "wait 0.1", "up jumpMainBut", "down firstFlipMainBut");
         Assert.Equal(50, hero.currentFlip);
@@ -140,7 +126,7 @@ public class LocationTests
     [Fact]
     public void ATwistTurnsInHalfTurnsThenRunsTheTrickPressedDuringIt()
     {
-        Enter("unlockTrick4=1\n");
+        Enter(Returning + "unlockTrick4=1\n");
         Run("call levelManager.setFirstTrick", "call levelManager.setTwoTrick");
         gameManager hero = levelManager.currentHeroClass;
         Run("down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.3", "down firstFlipMainBut");
@@ -199,7 +185,7 @@ public class LocationTests
     [Fact]
     public void EndlessModeMovesToARandomStartPointAndNeverFinishes()
     {
-        levelManager level = Enter("quests00=1\n", "goEndlessMode");
+        levelManager level = Enter(Returning + "quests00=1\n", "goEndlessMode");
         Run(landing[0]);
         Assert.True(level.score > 0);
         Assert.InRange(StartPoint(), 0, 2);
@@ -226,7 +212,7 @@ public class LocationTests
     [Fact]
     public void EndlessModeEndsWithItsResultAndBestScore()
     {
-        levelManager level = Enter("quests00=1\n", "goEndlessMode");
+        levelManager level = Enter(Returning + "quests00=1\n", "goEndlessMode");
         Run(landing[0]);
         int score = level.score;
         for (int i = 0; i < 4; i++) Run(noFlip);
@@ -241,7 +227,7 @@ public class LocationTests
     [InlineData("replayTutorial")]
     public void FreeModeAndTheTutorialLoseNoLife(string mode)
     {
-        levelManager level = Enter("quests00=1\n", mode);
+        levelManager level = Enter(Returning + "quests00=1\n", mode);
         if (mode == "replayTutorial") Run("down jumpMainBut", "wait 2", "up jumpMainBut", "wait 1.5", "down firstFlipMainBut", "up firstFlipMainBut", "wait 5");
         else Run(noFlip);
         Assert.Equal(3, level.tryCount);
@@ -250,7 +236,7 @@ public class LocationTests
 
     static levelManager FinishLevel(string prefs = "")
     {
-        levelManager level = Enter(prefs);
+        levelManager level = Enter(Returning + prefs);
         foreach (string[] jump in landing) Run(jump);
         return level;
     }

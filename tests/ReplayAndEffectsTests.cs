@@ -8,13 +8,6 @@ using static GameStart;
 
 public class ReplayAndEffectsTests
 {
-    static levelManager Enter(string prefs = Returning, string button = "goRateMode")
-    {
-        Fresh(prefs);
-        Run("call menuManager." + button, "wait 0.2");
-        return Get<levelManager>();
-    }
-
     /// <summary>Exactly one physics step a frame.</summary>
     static void Steps(int count)
     {
@@ -26,7 +19,7 @@ public class ReplayAndEffectsTests
     public void TheLastFlipIsReplayedOnTheRespawnedHero()
     {
         Enter();
-        Run("down jumpMainBut", "wait 0.1", "up jumpMainBut", "wait 0.05", "down firstFlipMainBut", "wait 0.5", "up firstFlipMainBut", "wait 4");
+        Run(landing[0]);
         gameManager hero = levelManager.currentHeroClass;
         Vector3 standing = hero.tazHero.position;
         string hidden = Run("call levelManager.replay");

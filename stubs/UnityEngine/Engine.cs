@@ -45,9 +45,8 @@ namespace UnityEngine
         /// <summary>Back to a world with nothing in it, as a new process starts (the game's own statics aside).</summary>
         public static void Reset()
         {
-            foreach (GameObject g in sceneObjects.ToList()) if (g.transform.parent is null) DestroyNow(g);
-            destroyQueue.Clear(); invokes.Clear(); scenes.Clear(); resourceBuilders.Clear(); resources.Clear();
-            Physics.contacts.Clear();
+            ClearScene();
+            destroyQueue.Clear(); scenes.Clear(); resourceBuilders.Clear(); resources.Clear();
             pendingScene = sceneIndex = -1;
             fixedAccumulator = 0;
             Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
@@ -100,9 +99,7 @@ namespace UnityEngine
             if (pendingScene < 0) return;
             int index = pendingScene;
             pendingScene = -1;
-            foreach (GameObject g in sceneObjects.ToList()) if (g.transform.parent is null) DestroyNow(g);
-            invokes.Clear();
-            Physics.contacts.Clear();
+            ClearScene();
             loading = true;
             try { scenes[index](); }
             finally { loading = false; }
@@ -112,6 +109,14 @@ namespace UnityEngine
         }
 
         internal static void LoadScene(int index) { pendingScene = index; }
+
+        /// <summary>Destroys every object of the scene, with the invokes and contacts it had.</summary>
+        static void ClearScene()
+        {
+            foreach (GameObject g in sceneObjects.ToList()) if (g.transform.parent is null) DestroyNow(g);
+            invokes.Clear();
+            Physics.contacts.Clear();
+        }
 
         static IEnumerable<GameObject> Tree(GameObject root)
         {

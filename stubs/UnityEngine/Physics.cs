@@ -107,7 +107,7 @@ namespace UnityEngine
             var messages = new List<(Rigidbody, string, Collision)>();
             foreach (var (own, body, ownBounds) in colliders)
             {
-                if (body == null || body.isKinematic || !bodies.Contains(body)) continue;
+                if (!bodies.Contains(body)) continue;
                 foreach (var (other, otherBody, otherBounds) in colliders)
                 {
                     if (otherBody == body || !ownBounds.Intersects(otherBounds)) continue;
