@@ -10,7 +10,7 @@ static class Program
     {
         PlayerPrefs.UseFile(args.Length > 0 ? args[0] : "playerprefs.txt");
         Screen.SetResolution(1920, 1080, true);
-        Application.dataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "screenshot");
+        Application.dataPath = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.CurrentDirectory, "screenshot")).FullName;
         Scenes.Register();
         Console.Write(Player.Start());
         string line;

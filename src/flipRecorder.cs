@@ -107,8 +107,17 @@ public class flipRecorder : MonoBehaviour{
 
 				if (resizeFrames) {
 					// Rolling window. When frame 59 is written, frames 30–59 move to 0–29 and
-					// recording resumes at 30, keeping the last 30 to 60 frames.
+					// recording resumes at 30, keeping the last 30 to 60 frames. Recorded sounds
+					// move with their frames; those on dropped frames are dropped.
 					if (frameCount == 59) {
+						int keptEffects = 0;
+						for (int i = 0; i < audioEffectRecorded; i++) {
+							if (audioEffectFrame [i] >= 30) {
+								audioEffectNumber [keptEffects] = audioEffectNumber [i];
+								audioEffectFrame [keptEffects++] = audioEffectFrame [i] - 30;
+							}
+						}
+						audioEffectRecorded = keptEffects;
 						for (int i = 0; i <= 29; i++) {
 							pelvisPositionRecordedFrames [i] = pelvisPositionRecordedFrames [i + 30];
 							pelvisRotationRecordedFrames [i] = pelvisRotationRecordedFrames [i + 30];

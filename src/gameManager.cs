@@ -370,6 +370,7 @@ public class gameManager : MonoBehaviour
 				rpevRightPalecVec = rightStopaHero.position;
 				rpevRightStopaVec = rightPalecHero.position;
 				animPosTimer = true;
+				CancelInvoke("animPos");
 				Invoke("animPos", 0.13f);
 				jump = true;
 				jumpPos = false;

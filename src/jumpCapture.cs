@@ -32,7 +32,9 @@ public class jumpCapture : MonoBehaviour
 
     public void startCapture(flipSettings startFlipSettings, gameManager targetHero)
     {
-        // Resetting isCapture makes the next setFrame restart timing from zero.
+        // Resetting isCapture makes the next setFrame restart timing from zero; a sample still
+        // pending from the last capture is dropped.
+        CancelInvoke("getFrame");
         isCapture = false;
         currentFrame = 0;
         captureFrames.Clear();
@@ -47,8 +49,7 @@ public class jumpCapture : MonoBehaviour
         {
             isCapture = true;
             startTime = Time.time;
-            // Only the first frame of a capture starts the timer and schedules the one delayed
-            // sample.
+            // Only the first frame of a capture starts the timer and the delayed sampling.
             Invoke("getFrame", captureInterval);
         }
         captureFrames.Add(frameInfo);
@@ -59,7 +60,7 @@ public class jumpCapture : MonoBehaviour
     void getFrame()
     {
         // Capture stops once the last frame is a fall or success; otherwise one sampled state is
-        // added and no further sample is scheduled here.
+        // added and the next sample is scheduled.
         if ((captureFrames[captureFrames.Count - 1].state == "fall") || (captureFrames[captureFrames.Count - 1].state == "success"))
         {
             isCapture = false;
@@ -69,6 +70,7 @@ public class jumpCapture : MonoBehaviour
             captureFrames.Add(capturedHero.getCaptureStatus());
             interval.Add(Time.time - startTime);
             currentFrame++;
+            Invoke("getFrame", captureInterval);
         }
     }
 

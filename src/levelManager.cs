@@ -125,6 +125,7 @@ public class levelManager : MonoBehaviour {
 	public void showRecordedFlipStop(){
 		isReplay = false;
 		gamePanel.SetActive(true);
+		touchScreen.SetActive(true);
 		replayBut.SetActive(true);
 		// Respawning clears the replayed body and puts the hero back at the current start point.
 		setHero();

@@ -13,9 +13,9 @@ public class screenCapture : MonoBehaviour
     void Update()
     {
         if(Input.GetKeyUp(KeyCode.F)){
-            // The file name is the data path followed by the counter and .png. The counter
+            // The file is written in the data folder, named by the counter and .png. The counter
             // restarts at 0 each run, so shots from earlier runs get overwritten.
-            ScreenCapture.CaptureScreenshot(Application.dataPath+""+numberScreenshot.ToString()+".png");
+            ScreenCapture.CaptureScreenshot(Application.dataPath+"/"+numberScreenshot.ToString()+".png");
             numberScreenshot++;
         }
     }

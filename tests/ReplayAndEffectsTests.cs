@@ -31,7 +31,9 @@ public class ReplayAndEffectsTests
         Assert.Equal("effect3", Find("audioEffects").GetComponent<AudioSource>().clip.name);
         Run("wait 1.6");
         Assert.Equal("effect1", Find("audioEffects").GetComponent<AudioSource>().clip.name);
-        Assert.Contains("+gamePanel", Run("wait 4"));
+        string back = Run("wait 4");
+        Assert.Contains("+gamePanel", back);
+        Assert.Contains("+touchScreen", back);
         Assert.False(levelManager.isReplay);
         Assert.True(hero == null);
     }
@@ -138,14 +140,14 @@ public class ReplayAndEffectsTests
     public void KeyFWritesNumberedBlankScreenshots()
     {
         Fresh(Returning);
-        Application.dataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        Assert.Contains("screenshot written: " + Application.dataPath + "0.png", Run("key F"));
-        Assert.Contains("screenshot written: " + Application.dataPath + "1.png", Run("key F"));
-        byte[] png = File.ReadAllBytes(Application.dataPath + "1.png");
+        Application.dataPath = Directory.CreateTempSubdirectory().FullName;
+        Assert.Contains("screenshot written: " + Application.dataPath + "/0.png", Run("key F"));
+        Assert.Contains("screenshot written: " + Application.dataPath + "/1.png", Run("key F"));
+        byte[] png = File.ReadAllBytes(Application.dataPath + "/1.png");
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
         Assert.Equal(new byte[] { 0, 0, 6, 0, 0, 0, 3, 96 }, png.Skip(16).Take(8));
         Run("call menuManager.goRateMode", "key F");
-        Assert.True(File.Exists(Application.dataPath + "0.png"));
+        Assert.True(File.Exists(Application.dataPath + "/0.png"));
     }
 
     [Fact]

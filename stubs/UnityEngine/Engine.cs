@@ -69,10 +69,7 @@ namespace UnityEngine
             Time.deltaTime = realSeconds * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (PendingInvoke call in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ToList())
-            {
-                invokes.Remove(call);
-                if (call.target != null && call.target.gameObject.activeInHierarchy) call.target.Send(call.method);
-            }
+                if (invokes.Remove(call) && call.target != null && call.target.gameObject.activeInHierarchy) call.target.Send(call.method);
             RunStarts();
             Broadcast("Update");
             Broadcast("LateUpdate");

@@ -143,6 +143,11 @@ namespace UnityEngine
             Engine.invokes.Add(new Engine.PendingInvoke { target = this, method = methodName, due = Time.time + time });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Engine.invokes.RemoveAll(i => i.target == this && i.method == methodName);
+        }
+
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>Calls the message of that name, private ones included; false when there is none.</summary>

@@ -46,6 +46,7 @@ internal class Triangles{
 		// For example, 320 × 240 = 76800 triangles need 4 meshes: three of 21666 and one of 11802.
 		int meshCount = Mathf.CeilToInt(1.0f * totalTris / (1.0f * maxTrisPerMesh));
 		
+		Cleanup();
 		meshes = new Mesh[meshCount];
 
 		int tris = 0;
