@@ -9,18 +9,18 @@ public class achievements : MonoBehaviour
     /// Static, so Play Games is configured and activated only once per process, however many times
     /// this component wakes.
     /// </summary>
-    private static bool isInizialize = false;
+    private static bool isInitialized = false;
 
     void Awake()
     {
-        if (!isInizialize)
+        if (!isInitialized)
         {
             PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().Build();
             // The instance must be initialized with its configuration before Activate.
             PlayGamesPlatform.InitializeInstance(config);
             // Activate the Google Play Games platform
             PlayGamesPlatform.Activate();
-            isInizialize = true;
+            isInitialized = true;
         }
     }
 

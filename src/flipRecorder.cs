@@ -50,14 +50,14 @@ public class flipRecorder : MonoBehaviour{
 
 	public void record(Transform[] transformPart)			
 	{		
-		int multPart = 0;
+		int partIndex = 0;
 		// Maps heroTransformPart[i] to transformPart[i + 1], so transformPart needs at least 21
 		// entries and its entry 0 is skipped.
 		for (int i = 0; i < heroTransformPart.Length; i++) {
 			if (i == 0)
-				multPart++;
-			heroTransformPart [i] = transformPart [multPart];
-			multPart++;
+				partIndex++;
+			heroTransformPart [i] = transformPart [partIndex];
+			partIndex++;
 		}
 		audioEffectRecorded = 0;
 		frameCount = 0;
@@ -66,12 +66,12 @@ public class flipRecorder : MonoBehaviour{
 
 	public void showRecordedFlip(Transform[] transformPart)
 	{			
-		int multPart = 0;
+		int partIndex = 0;
 		for (int i = 0; i < heroTransformPart.Length; i++) {
 			if (i == 0)
-				multPart++;
-			heroTransformPart [i] = transformPart [multPart];
-			multPart++;
+				partIndex++;
+			heroTransformPart [i] = transformPart [partIndex];
+			partIndex++;
 		}			
 		frameCountShow = 0;
 
@@ -173,12 +173,12 @@ public class flipRecorder : MonoBehaviour{
 		// Redirects recording to another body's parts, with the same index mapping, only while
 		// recording.
 		if (isRecording) {
-			int multPart = 0;
+			int partIndex = 0;
 			for (int i = 0; i < heroTransformPart.Length; i++) {
 				if (i == 0)
-					multPart++;
-				heroTransformPart [i] = transformPart [multPart];
-				multPart++;
+					partIndex++;
+				heroTransformPart [i] = transformPart [partIndex];
+				partIndex++;
 			}
 		}
 	}

@@ -49,9 +49,9 @@ public class gameManager : MonoBehaviour
 	/// </summary>
 	public Transform[ ] transformPart = new Transform[ 21 ];
 
-	private Vector3 rpevRightStopaVec;
+	private Vector3 prevRightPalecVec;
 
-	private Vector3 rpevRightPalecVec;
+	private Vector3 prevRightStopaVec;
 
 	private bool jumpPos;
 
@@ -69,7 +69,7 @@ public class gameManager : MonoBehaviour
 
 	private bool onFinal;
 
-	private Quaternion basicQuartion;
+	private Quaternion basicQuaternion;
 
 	public string firstTrick;
 
@@ -95,7 +95,7 @@ public class gameManager : MonoBehaviour
 
 	private levelManager levelManagerClass;
 
-	private byte angleFlip;
+	private byte flipCount;
 
 	private bool flipCalc;
 
@@ -209,9 +209,9 @@ public class gameManager : MonoBehaviour
 	{
 		// The foot is pinned: tazHero is moved by the foot's drift from the stored anchor, so the
 		// animation plays without the foot sliding in x or y.
-		if (onFinal && rightStopaHero.position != rpevRightPalecVec) {
-			tazHero.rotation = Quaternion.Lerp(tazHero.rotation, basicQuartion, 2 * Time.deltaTime);
-			tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightPalecVec.x), tazHero.position.y - (rightStopaHero.position.y - rpevRightPalecVec.y), tazHero.position.z);
+		if (onFinal && rightStopaHero.position != prevRightStopaVec) {
+			tazHero.rotation = Quaternion.Lerp(tazHero.rotation, basicQuaternion, 2 * Time.deltaTime);
+			tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y - (rightStopaHero.position.y - prevRightStopaVec.y), tazHero.position.z);
 		}
 		if (isRotateBar && !blockRotate) {
 			// The rotateBar bool changes only inside narrow 5-degree windows, so each swing
@@ -246,14 +246,14 @@ public class gameManager : MonoBehaviour
 			if (sideRotate == 1 && sideHero == -1) {
 				zPower = -1f;
 			}
-			// Pivot point for the lean. rpevRightStopaVec holds the rightPalecHero position
-			// despite its name, and it is pushed 0.2 across and 0.1 down.
-			Vector3 newPositionRtcl = new Vector3(rpevRightStopaVec.x - (0.2f * zPower), rpevRightStopaVec.y - (0.1f), rpevRightStopaVec.z);
-			transform.RotateAround(newPositionRtcl, new Vector3(0, 0, sideHero), speedRotate * 2 * Time.deltaTime);
+			// Pivot point for the lean: the rightPalecHero position stored on the press, pushed
+			// 0.2 across and 0.1 down.
+			Vector3 pivotPoint = new Vector3(prevRightPalecVec.x - (0.2f * zPower), prevRightPalecVec.y - (0.1f), prevRightPalecVec.z);
+			transform.RotateAround(pivotPoint, new Vector3(0, 0, sideHero), speedRotate * 2 * Time.deltaTime);
 		}
-		if (jumpPos && rightStopaHero.position != rpevRightPalecVec) {
+		if (jumpPos && rightStopaHero.position != prevRightStopaVec) {
 			if (animPosTimer) {
-				tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightPalecVec.x), tazHero.position.y - (rightStopaHero.position.y - rpevRightPalecVec.y), tazHero.position.z);
+				tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y - (rightStopaHero.position.y - prevRightStopaVec.y), tazHero.position.z);
 			} else {
 				// Once the 0.65 s animPos delay runs out, the pose phase becomes the tilting
 				// phase. If the player does not release within 1.7 s, the hero falls.
@@ -263,8 +263,8 @@ public class gameManager : MonoBehaviour
 			}
 		}
 		if (jump) {
-			if (rightStopaHero.position != rpevRightPalecVec) {
-				tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - rpevRightPalecVec.x), tazHero.position.y - (rightStopaHero.position.y - rpevRightPalecVec.y), tazHero.position.z);
+			if (rightStopaHero.position != prevRightStopaVec) {
+				tazHero.position = new Vector3(tazHero.position.x - (rightStopaHero.position.x - prevRightStopaVec.x), tazHero.position.y - (rightStopaHero.position.y - prevRightStopaVec.y), tazHero.position.z);
 			}
 			if (!animPosTimer) {
 				jump = false;
@@ -277,7 +277,7 @@ public class gameManager : MonoBehaviour
 			// again.
 			if (Mathf.Abs(tazHero.position.x - rightStopaHero.position.x) < 2f) {
 				if (tazHero.position.y < rightStopaHero.position.y && !flipCalc) {
-					angleFlip++;
+					flipCount++;
 					flipCalc = true;
 				}
 			}
@@ -297,10 +297,10 @@ public class gameManager : MonoBehaviour
 
 				// Swaps between two fixed reference rotations after each half-turn, so the landing
 				// lerp aims at the side that is facing now.
-				if (basicQuartion.x > 0.5f) {
-					basicQuartion = new Quaternion(0, 0, -1, 0);
+				if (basicQuaternion.x > 0.5f) {
+					basicQuaternion = new Quaternion(0, 0, -1, 0);
 				} else {
-					basicQuartion = new Quaternion(1, 0, 0, 0);
+					basicQuaternion = new Quaternion(1, 0, 0, 0);
 				}
 				// While twist is still held (currentFlip 4), another half-turn starts. Otherwise a
 				// trick that was queued during the twist runs; with none queued,
@@ -337,23 +337,22 @@ public class gameManager : MonoBehaviour
 	public void setJump (bool touchUp)
 	{
 		if (!touchUp) {
-			basicQuartion = tazHero.rotation;
+			basicQuaternion = tazHero.rotation;
 			if (isHandBur) {
 				speedRotateBar = 3.3f;
 				rotationDotBar = new Vector3(heroAnimator.gameObject.transform.position.x, heroAnimator.gameObject.transform.position.y + 1.706f, heroAnimator.gameObject.transform.position.z);
 				heroAnimator.SetBool("rotateBar", true);
 				isRotateBar = true;
 			} else {
-				basicQuartion = tazHero.rotation;
+				basicQuaternion = tazHero.rotation;
 				if (!isFrontFlip) {
 					heroAnimator.SetBool("jumpPosBack", true);
 				} else {
 					heroAnimator.SetBool("jumpPosForward", true);
 				}
-				// The names are crossed: rpevRightPalecVec keeps the foot position used as the pin
-				// anchor, and rpevRightStopaVec keeps the other marker used as the pivot.
-				rpevRightPalecVec = rightStopaHero.position;
-				rpevRightStopaVec = rightPalecHero.position;
+				// The foot position is the pin anchor, and the rightPalecHero position the pivot.
+				prevRightStopaVec = rightStopaHero.position;
+				prevRightPalecVec = rightPalecHero.position;
 				animPosTimer = true;
 				Invoke("animPos", 0.65f);
 				jumpPos = true;
@@ -367,8 +366,8 @@ public class gameManager : MonoBehaviour
 				this.addForce();
 			} else {
 				rotatePos = false;
-				rpevRightPalecVec = rightStopaHero.position;
-				rpevRightStopaVec = rightPalecHero.position;
+				prevRightStopaVec = rightStopaHero.position;
+				prevRightPalecVec = rightPalecHero.position;
 				animPosTimer = true;
 				CancelInvoke("animPos");
 				Invoke("animPos", 0.13f);
@@ -554,24 +553,24 @@ public class gameManager : MonoBehaviour
 				addForceFront = true;
 			}
 		} else {
-			float rrr = 0;
+			float powerDivisor = 0;
 			if (globalManager.pkflightData != null) {
-				float bbb = globalManager.pkflightData.character.powerJump;
+				float powerJump = globalManager.pkflightData.character.powerJump;
 
 				if (levelManagerClass.inTutorial) {
-					bbb = 1f;
+					powerJump = 1f;
 				}
 				// Jump impulse is 50*(1+power/divisor), and the divisor is 6 above power 2.
 				// Example: power 1 gives 60, power 3 gives 75.
-				if (bbb > 2) {
-					rrr = 6f;
+				if (powerJump > 2) {
+					powerDivisor = 6f;
 				} else {
-					rrr = 5f;
+					powerDivisor = 5f;
 				}
-				rigidbodyTaz.AddForce(-tazHero.up * 50 * (1 + (bbb / rrr)), ForceMode.Impulse);
+				rigidbodyTaz.AddForce(-tazHero.up * 50 * (1 + (powerJump / powerDivisor)), ForceMode.Impulse);
 			} else {
-				rrr = 5f;
-				rigidbodyTaz.AddForce(-tazHero.up * 50 * (1 + (1f / rrr)), ForceMode.Impulse);
+				powerDivisor = 5f;
+				rigidbodyTaz.AddForce(-tazHero.up * 50 * (1 + (1f / powerDivisor)), ForceMode.Impulse);
 			}
 			if (!isFrontFlip) {
 				rigidbodyTaz.AddTorque(new Vector3(0, 0, sideRotate) * 7, ForceMode.Impulse);
@@ -602,12 +601,12 @@ public class gameManager : MonoBehaviour
 				heroAnimator.SetBool("pike", false);
 				heroAnimator.SetBool("twist", false);
 				heroAnimator.SetBool("onHand", true);
-				rpevRightPalecVec = new Vector3(rightStopaHero.position.x, targetOnGandY + 0.07f, rightStopaHero.position.z);
+				prevRightStopaVec = new Vector3(rightStopaHero.position.x, targetOnGandY + 0.07f, rightStopaHero.position.z);
 				onFinal = true;
 				// The score factor falls from 1.5 when the head is right over the foot toward 0 at
 				// the 1.5-unit limit.
 				levelManagerClass.qualityLanding = 1.5f - Mathf.Abs(headHero.position.x - rightStopaHero.position.x);
-				levelManagerClass.flipCount = angleFlip;
+				levelManagerClass.flipCount = flipCount;
 				levelManagerClass.succesCall();
 				levelManagerClass.firstFlipMainBut.gameObject.SetActive(false);
 				levelManagerClass.twoFlipMainBut.gameObject.SetActive(false);
@@ -631,13 +630,13 @@ public class gameManager : MonoBehaviour
 			// Runs until something else sets timeScale back.
 			Time.timeScale = 1.1f;
 			inFall = true;
-			for (byte ls = 0; ls < 21; ls++) {
-				transformPartRagdoll[ ls ].position = transformPart[ ls ].position;
-				transformPartRagdoll[ ls ].rotation = transformPart[ ls ].rotation;
+			for (byte i = 0; i < 21; i++) {
+				transformPartRagdoll[ i ].position = transformPart[ i ].position;
+				transformPartRagdoll[ i ].rotation = transformPart[ i ].rotation;
 			}
-			for (byte ls = 0; ls < 11; ls++) {
-				rigidbodyPartRagdoll[ ls ].velocity = forceVector;
-				rigidbodyPartRagdoll[ ls ].isKinematic = false;
+			for (byte i = 0; i < 11; i++) {
+				rigidbodyPartRagdoll[ i ].velocity = forceVector;
+				rigidbodyPartRagdoll[ i ].isKinematic = false;
 			}
 			fail = true;
 			heroAnimator.gameObject.SetActive(false);

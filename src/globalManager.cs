@@ -59,9 +59,9 @@ public class globalManager : MonoBehaviour
 		pkflightData.character.trickUnlocked = new bool[ trickCount ];
 		// Trick 0 is always unlocked; only tricks 1-4 are read from prefs.
 		pkflightData.character.trickUnlocked[ 0 ] = true;		
-		for (byte ls = 1; ls < pkflightData.character.trickUnlocked.Length; ls++) {
-			if (PlayerPrefs.GetInt("unlockTrick" + ls.ToString()) == 1) {
-				pkflightData.character.trickUnlocked[ ls ] = true;
+		for (byte i = 1; i < pkflightData.character.trickUnlocked.Length; i++) {
+			if (PlayerPrefs.GetInt("unlockTrick" + i.ToString()) == 1) {
+				pkflightData.character.trickUnlocked[ i ] = true;
 			}
 		}
 		pkflightData.character.rotateSpeedMax = PlayerPrefs.GetInt("maxSpeedRotate", 1);
@@ -83,15 +83,15 @@ public class globalManager : MonoBehaviour
 		pkflightData.levels[0].unlocked = true;
 		pkflightData.levels[0].bestScore = PlayerPrefs.GetInt("bestScoreLevel0");
 		pkflightData.levels[0].bestScoreEndless = PlayerPrefs.GetInt("endlessBestScoreLevel0");
-		for (byte ls = 1; ls < levelCount; ls++) {
-			if (PlayerPrefs.GetInt("levelUnlocked" + ls.ToString()) == 1) {
-				pkflightData.levels[ ls ].unlocked = true;
-				pkflightData.levels[ ls ].bestScore = PlayerPrefs.GetInt("bestScoreLevel" + ls.ToString());
-				pkflightData.levels[ ls ].bestScoreEndless = PlayerPrefs.GetInt("endlessBestScoreLevel" + ls.ToString());
+		for (byte i = 1; i < levelCount; i++) {
+			if (PlayerPrefs.GetInt("levelUnlocked" + i.ToString()) == 1) {
+				pkflightData.levels[ i ].unlocked = true;
+				pkflightData.levels[ i ].bestScore = PlayerPrefs.GetInt("bestScoreLevel" + i.ToString());
+				pkflightData.levels[ i ].bestScoreEndless = PlayerPrefs.GetInt("endlessBestScoreLevel" + i.ToString());
 			} else {
 				// Locked levels cost twice their index in stars, so level 3 costs 6. Best scores
 				// are loaded only for unlocked levels.
-				pkflightData.levels[ ls ].priceInStars = ls * 2;
+				pkflightData.levels[ i ].priceInStars = i * 2;
 			}
 		}
 	}
@@ -179,13 +179,13 @@ public class globalManager : MonoBehaviour
 
 		// Stars are counted again from prefs on every call, one per completed quest, so up to 24.
 		pkflightData.statistics.starCount = 0;
-		for (byte ls = 0; ls < levelCount; ls++) {
-			for (byte qh = 0; qh < 3; qh++) {
-				if (PlayerPrefs.GetInt("quests" + ls.ToString() + qh.ToString()) == 1) {
-					pkflightData.quests[ ls, qh ].complete = true;
+		for (byte i = 0; i < levelCount; i++) {
+			for (byte j = 0; j < 3; j++) {
+				if (PlayerPrefs.GetInt("quests" + i.ToString() + j.ToString()) == 1) {
+					pkflightData.quests[ i, j ].complete = true;
 					pkflightData.statistics.starCount += 1;
-					if (qh == 0) {
-						pkflightData.quests[ ls, qh ].questType = 0;
+					if (j == 0) {
+						pkflightData.quests[ i, j ].questType = 0;
 					}
 				}
 			}

@@ -225,10 +225,10 @@ public class jumpHelper : MonoBehaviour
         jumpHelperPageAnimator.enabled=false;
         // Relies on child order: the page's second child holds the text, and its children 1 to 3
         // are the graphics hidden here.
-        RectTransform helpTexViewPort=jumpHelperPage.GetComponent<RectTransform>().GetChild(1).GetComponent<RectTransform>();
-        helpTexViewPort.GetChild(1).gameObject.SetActive(false);
-        helpTexViewPort.GetChild(2).gameObject.SetActive(false);
-        helpTexViewPort.GetChild(3).gameObject.SetActive(false);
+        RectTransform helpTextViewPort=jumpHelperPage.GetComponent<RectTransform>().GetChild(1).GetComponent<RectTransform>();
+        helpTextViewPort.GetChild(1).gameObject.SetActive(false);
+        helpTextViewPort.GetChild(2).gameObject.SetActive(false);
+        helpTextViewPort.GetChild(3).gameObject.SetActive(false);
         helpText.GetComponent<RectTransform>().anchoredPosition=new Vector2(0,helpText.GetComponent<RectTransform>().anchoredPosition.y);
         helpText.color=horizontalStartColor;
         helpText.text="Tutorial completed";

@@ -32,7 +32,7 @@ public class levelManager : MonoBehaviour {
     public static Transform cameraTransform;
 
     private Transform tazHero, tazHeroRagdoll;
-    GameObject hero, ragdool;
+    GameObject hero, ragdoll;
     public static Vector3 distanceCamera;
 
     public int score;
@@ -629,7 +629,7 @@ public class levelManager : MonoBehaviour {
         // taken from the last hero.
         if(hero != null){
             Destroy(hero);
-            Destroy(ragdool);
+            Destroy(ragdoll);
         }
 
         hero = Instantiate(heroDefault);
@@ -646,7 +646,7 @@ public class levelManager : MonoBehaviour {
 
         tazHero = currentHeroClass.tazHero;
         tazHeroRagdoll = currentHeroClass.transformPartRagdoll[1];
-        ragdool = currentHeroClass.transformPartRagdoll[0].gameObject;
+        ragdoll = currentHeroClass.transformPartRagdoll[0].gameObject;
 
         cameraTransform.parent = hero.transform;
 
