@@ -39,7 +39,7 @@ public class achievements : MonoBehaviour
             long goldScore = 0;
             // The leaderboard total is the sum of the first 8 levels' best scores, so levels must
             // hold at least 8 entries. For example, eight bests of 100 report 800.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < globalManager.levelCount; i++)
             {
                 goldScore += globalManager.pkflightData.levels[i].bestScore;
             }

@@ -151,9 +151,9 @@ public class gameManager : MonoBehaviour
 			levelManagerClass.swapTwoRend.gameObject.transform.localPosition = new Vector3(levelManagerClass.replayBut.transform.localPosition.x, levelManagerClass.swapTwoRend.gameObject.transform.localPosition.y, levelManagerClass.swapTwoRend.gameObject.transform.localPosition.z);
 			// Bar levels start with the mesh hidden; Update turns it back on after about 0.01 s
 			// through rendTimer.
-			levelManager.cameraTransform.position = new Vector3(tazHero.position.x + -2.4557f, tazHero.position.y + 4.5369997f, tazHero.position.z + -3.497f);
+			levelManager.cameraTransform.position = new Vector3(tazHero.position.x - 2.4557f, tazHero.position.y + 4.5369997f, tazHero.position.z - 3.497f);
 		} else {
-			levelManager.cameraTransform.position = new Vector3(tazHero.position.x + -2.2f, tazHero.position.y + 3.49f, tazHero.position.z + -2.69f);
+			levelManager.cameraTransform.position = new Vector3(tazHero.position.x - 2.2f, tazHero.position.y + 3.49f, tazHero.position.z - 2.69f);
 			levelManagerClass.swapFrontBackRend.gameObject.transform.localPosition = new Vector3(levelManagerClass.replayButGame.transform.localPosition.x, levelManagerClass.swapFrontBackRend.gameObject.transform.localPosition.y, levelManagerClass.swapFrontBackRend.gameObject.transform.localPosition.z);
 			levelManagerClass.swapFirstRend.gameObject.transform.localPosition = new Vector3(levelManagerClass.replayBut.transform.localPosition.x, levelManagerClass.swapFirstRend.gameObject.transform.localPosition.y, levelManagerClass.swapFirstRend.gameObject.transform.localPosition.z);
 			// The second button keeps the same gap from the first as the first has from the

@@ -121,13 +121,8 @@ public class globalManager : MonoBehaviour
 			pkflightData.currentDevice.aspectRatio = "9/18";
 		}
 
-		int x1 = 0;
-		int y1 = 0;
-
-		x1 = (int)(Screen.width * 0.8f);
-		y1 = (int)(Screen.height * 0.8f);
 		// Renders at 80% of native size in fullscreen, for example 1920x1080 becomes 1536x864.
-		Screen.SetResolution(x1, y1, true);
+		Screen.SetResolution((int)(Screen.width * 0.8f), (int)(Screen.height * 0.8f), true);
 		if (!firstTimeInGame) {
 			PlayerPrefs.SetInt("firstTimeInGame", 1);
 			firstTimeInGame = true;
@@ -141,7 +136,7 @@ public class globalManager : MonoBehaviour
 	{
 		// Each level has three quest slots. Slot 0 gets no type here and is set to 0 only when it
 		// is complete.
-		pkflightData.quests = new quest[ 8, 3 ];
+		pkflightData.quests = new quest[ levelCount, 3 ];
 		pkflightData.quests[0, 1].questType = 1;
 		pkflightData.quests[0, 1].questEnd = 2;
 		pkflightData.quests[0, 2].questType = 4;

@@ -99,7 +99,7 @@ public class jumpHelper : MonoBehaviour
                         // 45 of 90 ticks gives 0.5, and the button is hidden.
                         helpText.color=horizontalFailColor;
                         horizontalFillImage.color=horizontalFailColor;
-                        horizontalFillImage.fillAmount=(float)timer/(float)maxPrepareJump;
+                        horizontalFillImage.fillAmount=(float)timer/maxPrepareJump;
                         levelManager.levelClass.jumpMainBut.gameObject.SetActive(false);
                         dontRight=true;
                         dontUpdateStep=true;
@@ -131,7 +131,7 @@ public class jumpHelper : MonoBehaviour
                         helpText.color=horizontalFailColor;
                         horizontalFillImage.color=horizontalFailColor;
                         dontRight=true;
-                        horizontalFillImage.fillAmount=(float)timer/(float)maxFlipTime;
+                        horizontalFillImage.fillAmount=(float)timer/maxFlipTime;
                          dontUpdateStep=true;
                         levelManager.levelClass.firstFlipMainBut.gameObject.SetActive(false);
                         break;
@@ -173,7 +173,7 @@ public class jumpHelper : MonoBehaviour
                 case 2:
                     if(timer<maxPrepareJump){
                         timer++;
-                        horizontalFillImage.fillAmount=(float)timer/(float)maxPrepareJump;
+                        horizontalFillImage.fillAmount=(float)timer/maxPrepareJump;
                     }else{
                         timer=0;
                         // Freezes at full charge; only setHelpStep(1) in step 3 resumes.
@@ -206,7 +206,7 @@ public class jumpHelper : MonoBehaviour
                 case 6:
                     if(timer<maxFlipTime){
                         timer++;
-                        horizontalFillImage.fillAmount=(float)timer/(float)maxFlipTime;
+                        horizontalFillImage.fillAmount=(float)timer/maxFlipTime;
                     }else{
                         timer=0;
                         helpStep=7;

@@ -995,10 +995,8 @@ public class levelManager : MonoBehaviour {
                 // stepAmount can be above 1 after a level-up; each full bar resets to 0 and takes
                 // one off, so 1.2 fills once, then fills to 0.2.
                 if (sliderLevel.fillAmount < stepAmount && !startLevelUpVis){
-                    float s = Time.deltaTime  * 0.3f;
-
                     if(sliderLevel.fillAmount < 1f){
-                        sliderLevel.fillAmount += s;
+                        sliderLevel.fillAmount += Time.deltaTime * 0.3f;
                     } else {
                         sliderLevel.fillAmount = 0f;
 

@@ -264,7 +264,7 @@ public class menuManager : MonoBehaviour {
         audioEffects.effectOn(0);
         // The quest panel toggles only for an unlocked location. On a locked one the button just
         // plays its click sound.
-        if (globalManager.pkflightData.levels[(int)levelManager.currentLevel].unlocked)
+        if (globalManager.pkflightData.levels[levelManager.currentLevel].unlocked)
         {                
              if (!questPanel.activeSelf)
             {
@@ -508,7 +508,7 @@ public class menuManager : MonoBehaviour {
     void recalculateStars()
     {
         globalManager.pkflightData.statistics.starCount = 0;
-        for (byte i = 0; i < 8; i++)
+        for (byte i = 0; i < globalManager.levelCount; i++)
         {
             for (byte j = 0; j < 3; j++)
             {
@@ -562,13 +562,13 @@ public class menuManager : MonoBehaviour {
     {
         // A location unlocks the first time it is viewed with enough stars, and this is saved
         // under "levelUnlocked" + index. It is not locked again if the star count later drops.
-        if (globalManager.pkflightData.statistics.starCount >= globalManager.pkflightData.levels[(int)levelManager.currentLevel].priceInStars && !globalManager.pkflightData.levels[(int)levelManager.currentLevel].unlocked)
+        if (globalManager.pkflightData.statistics.starCount >= globalManager.pkflightData.levels[levelManager.currentLevel].priceInStars && !globalManager.pkflightData.levels[levelManager.currentLevel].unlocked)
         {           
-            globalManager.pkflightData.levels[(int)levelManager.currentLevel].unlocked = true;
+            globalManager.pkflightData.levels[levelManager.currentLevel].unlocked = true;
             PlayerPrefs.SetInt("levelUnlocked" + levelManager.currentLevel, 1);
         }
 
-        if (globalManager.pkflightData.levels[(int)levelManager.currentLevel].unlocked)
+        if (globalManager.pkflightData.levels[levelManager.currentLevel].unlocked)
         {
             rateModeBut.SetActive(true);
             lockedObject.SetActive(false);
@@ -596,13 +596,13 @@ public class menuManager : MonoBehaviour {
 
                 // Quest types: 0 pass, 1 double flips, 2 score, 3 triple flips, 4 no falls. Any
                 // other value leaves the previous text in place.
-                switch (globalManager.pkflightData.quests[(int)levelManager.currentLevel, (int)i].questType)
+                switch (globalManager.pkflightData.quests[levelManager.currentLevel, i].questType)
                 {
-                    case 0:txtQuest[(int)i].text = "Pass the level"; break;
-                    case 1: txtQuest[(int)i].text = "Complete " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " double flips"; break;
-                    case 2:txtQuest[(int)i].text = "Score more than " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " points"; break;
-                    case 3:txtQuest[(int)i].text = "Complete " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " triple flips"; break;
-                    case 4: txtQuest[(int)i].text = "Pass the level without falling"; break;
+                    case 0:txtQuest[i].text = "Pass the level"; break;
+                    case 1: txtQuest[i].text = "Complete " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " double flips"; break;
+                    case 2:txtQuest[i].text = "Score more than " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " points"; break;
+                    case 3:txtQuest[i].text = "Complete " + globalManager.pkflightData.quests[levelManager.currentLevel, i].questEnd + " triple flips"; break;
+                    case 4: txtQuest[i].text = "Pass the level without falling"; break;
                 }
             }
 
@@ -615,7 +615,7 @@ public class menuManager : MonoBehaviour {
             rateModeBut.SetActive(false);
             endlessModeBut.gameObject.SetActive(false);
             questPanel.SetActive(false);
-            lockedTxt.text = globalManager.pkflightData.statistics.starCount + "/" + globalManager.pkflightData.levels[(int)levelManager.currentLevel].priceInStars;
+            lockedTxt.text = globalManager.pkflightData.statistics.starCount + "/" + globalManager.pkflightData.levels[levelManager.currentLevel].priceInStars;
 
             for (byte i = 0; i < 3; i++)
             {
@@ -646,7 +646,7 @@ public class menuManager : MonoBehaviour {
         levelBestScore.text = globalManager.pkflightData.levels[levelManager.currentLevel].bestScore.ToString();
         levelEndlessBestScore.text = globalManager.pkflightData.levels[levelManager.currentLevel].bestScoreEndless.ToString();
         // Shown with a 1-based number, for example index 0 appears as "Loc.1".
-        levelName.text = "Loc." + ((byte)levelManager.currentLevel+1);
+        levelName.text = "Loc." + (levelManager.currentLevel+1);
     }
 
     void updateSkillsPage()
@@ -711,16 +711,16 @@ public class menuManager : MonoBehaviour {
             {
                 if (globalManager.pkflightData.character.powerJump > i)
                 {
-                    elementCharJump[(int)i].color = new Color(0.275f, 0.45f, 0.58f, 1f);
+                    elementCharJump[i].color = new Color(0.275f, 0.45f, 0.58f, 1f);
                 }
                 else
                 {
-                    elementCharJump[(int)i].color = new Color(0.275f, 0.45f, 0.58f, 0.4f);
+                    elementCharJump[i].color = new Color(0.275f, 0.45f, 0.58f, 0.4f);
                 }
             }
             else
             {
-                elementCharJump[(int)i].color = new Color(0.58f, 0.58f, 0.58f, 0.4f);
+                elementCharJump[i].color = new Color(0.58f, 0.58f, 0.58f, 0.4f);
             }
         }
 
@@ -730,16 +730,16 @@ public class menuManager : MonoBehaviour {
             {
                 if (globalManager.pkflightData.character.rotateSpeed > i)
                 {
-                    elementCharSpeed[(int)i].color = new Color(0.275f, 0.45f, 0.58f, 1f);                
+                    elementCharSpeed[i].color = new Color(0.275f, 0.45f, 0.58f, 1f);                
                 }
                 else
                 {
-                    elementCharSpeed[(int)i].color = new Color(0.275f, 0.45f, 0.58f, 0.4f);
+                    elementCharSpeed[i].color = new Color(0.275f, 0.45f, 0.58f, 0.4f);
                 }
             }
             else
             {
-                elementCharSpeed[(int)i].color = new Color(0.58f, 0.58f, 0.58f, 0.4f);
+                elementCharSpeed[i].color = new Color(0.58f, 0.58f, 0.58f, 0.4f);
             }
         }
 
@@ -780,7 +780,7 @@ public class menuManager : MonoBehaviour {
     {
         currentLevelClothes.text = "Level " + globalManager.pkflightData.character.level;
 
-        for (byte i = 0; i < 9; i++)
+        for (byte i = 0; i < globalManager.skinCount; i++)
         {
             if (globalManager.pkflightData.character.currentSkin == i)
             {
