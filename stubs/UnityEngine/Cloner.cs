@@ -46,9 +46,9 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsDefined(typeof(NonSerializedAttribute))) continue;
-                    // The project's scripts keep what the inspector holds (public or marked fields);
-                    // their private fields start from their initializers.
-                    if (!IsEngineType(t) && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    // The project's scripts keep what the inspector holds (public fields); their
+                    // private fields start from their initializers.
+                    if (!IsEngineType(t) && !f.IsPublic) continue;
                     f.SetValue(to, Remap(f.GetValue(from), map));
                 }
         }
